@@ -1,0 +1,17 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class BatMoveBehaviour : MinionMoveBehaviour
+{
+	public override void MoveToTargetPosition (Vector3 targetPosition)
+	{
+		base.MoveToTargetPosition (targetPosition);
+
+		Vector3 startPosition = transform.position;
+
+		Sequence sq = DOTween.Sequence ();
+		sq.Append (transform.DOMoveY (targetPosition.y, 2f));
+		sq.Append (transform.DOMoveX (targetPosition.x, 10f));
+		sq.Play ();
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares Replay, a MonoBehaviour with no members.
+ */
+using UnityEngine;
+
+public class Replay : MonoBehaviour
+{
+	
+}
