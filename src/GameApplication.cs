@@ -70,6 +70,7 @@ public class GameApplication : MonoBehaviour
         ReplayService.Instance.InitService();
 
         GamePlayCommands.RegisterAll();
+        UICommands.RegisterAll();
         GameConfigs.Init();
         // Instance is this same singleton, so this loads the best score, inventory, history and
         // level records into _gameData.
@@ -107,7 +108,7 @@ public class GameApplication : MonoBehaviour
 
     public bool LoadingInProgress { get; set; }
 
-    public void LoadScene( string sceneName, bool activeAfterLoad, System.Action<AsyncOperation> loadCallback = null )
+    public void LoadScene( string sceneName, bool activeAfterLoad = true, System.Action<AsyncOperation> loadCallback = null )
     {
         // Requests that arrive while the flag is set are dropped silently; the flag is raised
         // before the load begins.

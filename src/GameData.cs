@@ -313,7 +313,7 @@ public class GameData
         return JsonUtility.FromJson<T>( json );
     }
 
-    public void SaveInventory( bool saveToDisk )
+    public void SaveInventory( bool saveToDisk = true )
     {
         PlayerPrefs.SetString( KEY_INVENTORY, this.ObjectToBase64String( _inventory ) );
         if(saveToDisk)

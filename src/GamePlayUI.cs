@@ -59,7 +59,7 @@ public class GamePlayUI : UIBase
 	void onPlayStateChange (bool playable)
 	{
 		if (playable) {
-			this.PlayAnimation (_PauseAnimator, ANI_STATE_RESUME, delegate {
+			this.PlayAnimation (_PauseAnimator, ANI_STATE_RESUME, delegate () {
 				Debug.Log("Resume Game Done");
 				(GameApplication.Instance.ActiveScene as GameScene).ResumeGame();
 				(GameApplication.Instance.ActiveScene as GameScene).ResumeSaveRecordState();
@@ -68,7 +68,7 @@ public class GamePlayUI : UIBase
 			Debug.Log("Pause Game");
 			(GameApplication.Instance.ActiveScene as GameScene).SaveRecordStateAndPause();
 			(GameApplication.Instance.ActiveScene as GameScene).PauseGame(true);
-			this.PlayAnimation (_PauseAnimator, ANI_STATE_PAUSE, delegate {
+			this.PlayAnimation (_PauseAnimator, ANI_STATE_PAUSE, delegate () {
 				Debug.Log("Pause Game Done");
 			});
 		}

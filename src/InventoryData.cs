@@ -81,7 +81,7 @@ public class InventoryData
 
     public void ConsumeMoney( long m )
     {
-        Money += m;
+        Money -= m;
         ZALVINORControlCenter.Instance.FireEvent( EVENT_MONEY_CHANGE, Money );
     }
 

@@ -9,5 +9,7 @@ public class LoadingScene : SceneControl
     protected override void onStartScene()
     {
         base.onStartScene();
+        ZALVINORControlCenter.Instance.ExecuteCommand( GameAppCommands.COMMAND_START_APP );
+        ZALVINORControlCenter.Instance.ExecuteCommand( GameAppCommands.COMMAND_GO_HOME );
     }
 }

@@ -30,7 +30,7 @@ public static class MonoBehaviourExtension {
 		if (callback != null) callback();
 	}
 
-	public static void StartCoroutineDelay(this MonoBehaviour _monoBehaviour, Action fn0, float delay = -1, bool realtime = false)
+	public static void StartCoroutineDelay(this MonoBehaviour _monoBehaviour, Action fn0, float delay = -1, bool unscaled = false)
 	{
 		// A negative delay, including the default -1, calls fn0 at once without a coroutine.
 		if (delay < 0)
@@ -38,7 +38,7 @@ public static class MonoBehaviourExtension {
 			fn0();
 			return;
 		}
-		_monoBehaviour.StartCoroutine(DelayedCoroutine(_monoBehaviour, fn0, delay, realtime));
+		_monoBehaviour.StartCoroutine(DelayedCoroutine(_monoBehaviour, fn0, delay, unscaled));
 	}
 
 	public static void PlayAnimation(this MonoBehaviour _monoBehaviour, Animator _animator, string stateName, Action<string,bool> actionOnEnd) {

@@ -57,7 +57,7 @@ public class PlatformBuilder : MonoBehaviour {
         return new Vector2(_Origin.x + _GridSize.x * x, _Origin.y + _GridSize.y * y);
     }
 
-    public void ShowRows(int startRow, int rows)
+    public void ShowRows(int startRow, int rows = 10)
     {
         int idx = 0;
         for (int i = 0; i < _Rows.Length; i++)

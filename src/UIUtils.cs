@@ -13,7 +13,7 @@ public static class UIUtils
 	///<Summary>
 	/// Open a Pop window
 	///</Summary>
-	public static UIBase OpenPopWindow(ref UIBase ui, UIBase prefab, System.Action onOpenAction = null)
+	public static UIBase OpenPopWindow(ref UIBase ui, UIBase prefab = null, System.Action onOpen = null)
 	{
 		if( ui == null )
 		{
@@ -28,7 +28,7 @@ public static class UIUtils
 			}
 		}
 
-		OpenPopWindow(ui, onOpenAction);
+		OpenPopWindow(ui, onOpen);
 
 		return ui;
 	}

@@ -185,7 +185,7 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser { bool authenticated { get; } }
 }
-namespace UnityEngine.SocialPlatforms.GameCenter { }
+namespace UnityEngine.SocialPlatforms.GameCenter { internal class GameCenterPlatform { } }
 namespace UnityEngine
 {
     /// <summary>Game Center's local user is never signed in here.</summary>

@@ -70,7 +70,7 @@ namespace UnityEngine
             for (; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
                     if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
                     if (!IsSerializable(f.FieldType)) continue;
                     yield return f;

@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static string _sceneName = "";
         internal static bool _quit;
         internal static string _pendingGuiClick;
-        internal static TextWriter Out = Console.Out;
+        public static TextWriter Out = Console.Out;
 
         /// <summary>Subsystems (physics, animators, tweens, audio, SDKs) reset here between tests.</summary>
         public static event Action OnReset;
@@ -296,31 +296,46 @@ namespace UnityEngine
         public static void Release(KeyCode k) => Input.Release(k);
         public static void Tap(KeyCode k) { Input.Press(k); Frame(); Input.Release(k); }
 
-        /// <summary>Clicks the active, interactable Button or Toggle named name, or an IMGUI button with that label.</summary>
+        /// <summary>Clicks the topmost (last in hierarchy order) active, interactable Button or Toggle named
+        /// name, or Parent/name, or else an IMGUI button with that label.</summary>
         public static bool Click(string name)
         {
-            var sel = FindAll<UI.Selectable>().FirstOrDefault(s => s.name == name && s.IsInteractable() && (s is UI.Button || s is UI.Toggle));
+            var sel = FindAll<UI.Selectable>().LastOrDefault(s => (s is UI.Button || s is UI.Toggle) && s.IsInteractable() && Named(s.transform, name));
             if (sel != null) { sel.Click(); return true; }
             _pendingGuiClick = name;
+            GUI._clicked = false;
             Frame();
             return GUI._clicked;
+        }
+        static bool Named(Transform t, string path)
+        {
+            int slash = path.LastIndexOf('/');
+            if (slash < 0) return t.name == path;
+            return t.name == path.Substring(slash + 1) && t.parent != null && Named(t.parent, path.Substring(0, slash));
         }
 
         public static string Screen()
         {
-            var w = new StringWriter();
-            w.WriteLine($"scene: {_sceneName}");
-            w.WriteLine($"timeScale: {Time.timeScale}");
+            var lines = new List<(Component c, string text)>();
             foreach (var go in AllObjects())
                 foreach (var c in go._components)
                 {
-                    if (c._destroyed || (c is Behaviour b && !b.enabled)) continue;
-                    if (c is UI.Text t) w.WriteLine($"{t.name}: {t.text}");
-                    else if (c is UI.Toggle tg) w.WriteLine($"[{tg.name}] {(tg.isOn ? "on" : "off")}{(tg.interactable ? "" : " (disabled)")}");
-                    else if (c is UI.Button bt) w.WriteLine($"[{bt.name}]{(bt.interactable ? "" : " (disabled)")}");
-                    else if (c is SpriteRenderer sr && !(go._transform is RectTransform))
-                        w.WriteLine($"{sr.name} @ {go.transform.position.x:F2},{go.transform.position.y:F2}");
+                    if (c._destroyed || (c is Behaviour b && !b.enabled) || (c is Renderer r && !r.enabled)) continue;
+                    if (c is UI.Text t) lines.Add((c, $": {t.text}"));
+                    else if (c is UI.Toggle tg) lines.Add((c, $"] {(tg.isOn ? "on" : "off")}{(tg.interactable ? "" : " (disabled)")}"));
+                    else if (c is UI.Button bt) lines.Add((c, $"]{(bt.interactable ? "" : " (disabled)")}"));
+                    else if (c is SpriteRenderer && !(go._transform is RectTransform))
+                        lines.Add((c, $" @ {go.transform.position.x:F2},{go.transform.position.y:F2}"));
                 }
+            var w = new StringWriter();
+            w.WriteLine($"scene: {_sceneName}");
+            w.WriteLine($"timeScale: {Time.timeScale}");
+            foreach (var (c, text) in lines)
+            {
+                // A name shared by several lines is told apart by its parent's name.
+                var name = lines.Count(l => l.c.name == c.name) > 1 && c.transform.parent != null ? c.transform.parent.name + "/" + c.name : c.name;
+                w.WriteLine(text[0] == ']' ? $"[{name}{text}" : name + text);
+            }
             return w.ToString();
         }
 
