@@ -12,6 +12,7 @@ public static class GameMain
     {
         Engine.RegisterScene(LoadingScene.SceneName, LoadingSceneBuilder.Build);
         Engine.RegisterScene(HomeScene.SceneName, HomeSceneBuilder.Build);
+        Engine.RegisterScene(GameScene.SceneName, GameSceneBuilder.Build);
     }
 
     public static void Start()

@@ -431,6 +431,7 @@ namespace UnityEngine
                 bool more;
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); Stop(); if (Engine.ThrowErrors) throw; return; }
+                if (done) return;
                 if (!more) { _stack.Pop(); continue; }
                 var y = top.Current;
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { _stack.Push(nested); continue; }
