@@ -52,7 +52,6 @@ public class SecretPath : MonoBehaviour {
             {
                 t.gameObject.SetActive(UnityEngine.Random.Range(0f, 1f) > 0.5f);
             }
-            t.gameObject.SetActive(false);
         }
     }
 

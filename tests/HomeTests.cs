@@ -195,7 +195,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void UnlockedStageSelectsItsLevelAndRequestsTheGameScene()
+    public void UnlockedStageSelectsItsLevelAndLoadsTheGameScene()
     {
         StartGame();
         Best(0, 30);
@@ -205,6 +205,9 @@ public class HomeTests : GameTest
         Click("Stage1");
         Assert.Equal(1, GameApplication.Instance.SelectLevel);
         Assert.True(GameApplication.Instance.LoadingInProgress);
+        Engine.Frames(2);
+        Assert.Equal("Game", Engine.SceneName);
+        Assert.Equal(1, GameCounter.CurrentGame.CurrentLevel);
     }
 
     static Image Cover(int stage) =>
