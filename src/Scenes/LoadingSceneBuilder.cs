@@ -10,7 +10,7 @@ public static class LoadingSceneBuilder
 {
     public const int POWERUP_HERO_ID = 10;
     static readonly int[] HERO_IDS = { 0, 1, 2, 3, 4, POWERUP_HERO_ID };
-    static readonly long[] HERO_PRICES = { 10, 30, 60, 100, 200, 0 };
+    static readonly long[] HERO_PRICES = { 5, 5, 10, 20, 40, 0 };
 
     public static void Build()
     {
