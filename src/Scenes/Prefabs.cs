@@ -119,6 +119,7 @@ public static class Prefabs
         shadow.GetComponent<Animator>().runtimeAnimatorController = ActorAnimator("Shadow", false);
         shadow.Set("_bodyRenderer", shadow.GetComponent<SpriteRenderer>());
         shadow.gameObject.AddComponent<StateRecorder>();
+        shadow.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 
         var treasure = Pickup<Treasure>("Treasure", ActorType.PICKUP_TREASURE, 2, 0.6f);
         treasure._ActorToSpawn = ActorType.FLY_MOB;
