@@ -47,6 +47,8 @@ public abstract class GameTest : IDisposable
     protected static string Screen => Engine.Screen();
     protected string[] Printed => Output.ToString().Split('\n').Select(l => l.Trim()).ToArray();
     protected static GameData Account => GameApplication.Instance.CurrentAccount;
+    protected static HeroActor Hero => HeroActor.ActiveHero;
+    protected static GameCounter Game => GameCounter.CurrentGame;
 
     protected static void Click(string name) => Assert.True(Engine.Click(name), "no button " + name);
     protected static T Find<T>(string name) where T : Component => Engine.FindAll<T>().First(c => c.name == name);

@@ -9,8 +9,6 @@ using Xunit;
 
 public class GameTests : GameTest
 {
-    static HeroActor Hero => HeroActor.ActiveHero;
-    static GameCounter Game => GameCounter.CurrentGame;
     static Transform Cam => Camera.main.transform;
     static Vector3 Pos(Component c) => c.transform.position;
     static void Hold(KeyCode k, float s) { Engine.Press(k); Engine.Wait(s); Engine.Release(k); }

@@ -6,8 +6,6 @@ using Xunit;
 
 public class MonsterTests : GameTest
 {
-    static HeroActor Hero => HeroActor.ActiveHero;
-    static GameCounter Game => GameCounter.CurrentGame;
 
     void Play(int stage = 0)
     {
