@@ -18,7 +18,17 @@ namespace UnityEngine
     public static class AudioListener
     {
         static AudioListener() { Engine.OnReset += () => { volume = 1; pause = false; }; }
-        public static float volume { get; set; } = 1;
+        static float _volume = 1;
+        /// <summary>Turning the volume up again makes the music that is still playing heard again.</summary>
+        public static float volume
+        {
+            get => _volume;
+            set
+            {
+                bool was = _volume > 0; _volume = value;
+                if (!was && value > 0) foreach (var s in Engine.FindAll<AudioSource>()) if (s.loop && s.isPlaying) s.Announce(s.clip, true);
+            }
+        }
         public static bool pause { get; set; }
     }
 
@@ -47,7 +57,7 @@ namespace UnityEngine
         public void UnPause() { if (_paused) { _paused = false; _end += Time.unscaledTime; } }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { if (clip != null && isActiveAndEnabled) Announce(clip, false); }
 
-        void Announce(AudioClip c, bool music)
+        internal void Announce(AudioClip c, bool music)
         {
             if (AudioListener.volume > 0 && !AudioListener.pause && !m_Mute) SdkLog.Line($"[audio] {c.name}" + (music ? " (music)" : ""));
         }
