@@ -169,7 +169,7 @@ public static class Prefabs
             Skill(Summon<SummonBat>("SummonBat", Minion<BatMoveBehaviour>("Bat"))),
             Skill(Summon<SummonLaser>("SummonLaser", Minion<MinionMoveBehaviour>("Laser"))),
             Skill(Summon<SummonObstacle>("SummonObstacle", Minion<ObstacleDropBehaviour>("Obstacle"))),
-            Skill(Summon<SummonFireTrap>("SummonFireTrap", Minion<MinionMoveBehaviour>("FireTrap"))),
+            Skill(FireTraps()),
             Skill(SpeedCurse()),
         };
         return boss;
@@ -178,6 +178,15 @@ public static class Prefabs
     static BossSkillConfig Skill(GameObject skill)
     {
         return new BossSkillConfig { SkillPrefab = skill, MoveRate = 0.5f, CastCount = 2, Interval = 2 };
+    }
+
+    /// <summary>Fire traps rise from the middle of the ground.</summary>
+    static GameObject FireTraps()
+    {
+        var skill = Summon<SummonFireTrap>("SummonFireTrap", Minion<MinionMoveBehaviour>("FireTrap"));
+        var traps = skill.GetComponent<SummonFireTrap>();
+        traps._AlertPosition = traps._StartPosition = new Vector3(0, -1.1f);
+        return skill;
     }
 
     static GameObject Summon<T>(string name, GameObject minion) where T : SummonSkillBehaviour
