@@ -106,7 +106,8 @@ public class MonsterTests : GameTest
         Assert.All(Named("Bat(Clone)"), b => Assert.Equal(cast, b.transform.position));
         Assert.All(Named("Laser(Clone)"), l => { Assert.Equal(0, l.transform.position.x); Assert.InRange(l.transform.position.y, -2.3f, 0f); });
         Assert.All(Named("Obstacle(Clone)"), o => Assert.True(o.transform.position.y > 5));
-        Assert.All(Named("FireTrap(Clone)"), f => Assert.Equal(Vector3.zero, f.transform.position));
+        var traps = ActorFactory.Instance._ActorTypes[ActorType.FLY_MOB][0].GetComponent<FlyMob>()._Skills[3].SkillPrefab.GetComponent<SummonFireTrap>();
+        Assert.All(Named("FireTrap(Clone)"), f => Assert.Equal(traps._StartPosition, f.transform.position));
         Assert.Equal(0.5f, Hero.GetComponent<MoveBehaviour>().SpeedScale);
 
         Engine.Wait(2.8f);
