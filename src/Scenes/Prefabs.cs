@@ -38,12 +38,11 @@ public static class Prefabs
             .State("DropReady", 1f);
     }
 
-    public static ActorAnimationState AnimationState(string stateName, bool fireExit, bool actorInParent = false)
+    static ActorAnimationState AnimationState(string stateName, bool fireExit)
     {
         var state = ScriptableObject.CreateInstance<ActorAnimationState>();
         state._StateName = stateName;
         state._FireExitEvent = fireExit;
-        state._ActorInParent = actorInParent;
         return state;
     }
 
