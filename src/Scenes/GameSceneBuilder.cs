@@ -12,7 +12,7 @@ public static class GameSceneBuilder
 
     public static void Build()
     {
-        var scene = SceneBuilder.Node("GameScene").Add<GameScene>();
+        var scene = SceneBuilder.Node("GameScene").AddComponent<GameScene>();
         scene._PlayBGMOnLoad = true;
         scene._BGMList = new[] { MusicEnum.GAME_1, MusicEnum.GAME_2, MusicEnum.GAME_3, MusicEnum.GAME_4, MusicEnum.BOSS, MusicEnum.XMAS, MusicEnum.XMAS_BOSS };
         scene._HeroPrefab = Prefabs.Hero();
@@ -26,13 +26,13 @@ public static class GameSceneBuilder
         scene._RetryUIPrefab = RetryUI();
         scene._ResultUIPrefab = ResultUI();
 
-        SceneBuilder.Node("GameCounter").Add<GameCounter>();
+        SceneBuilder.Node("GameCounter").AddComponent<GameCounter>();
 
         var camera = SceneBuilder.Node("Main Camera", null, 0, 0);
         camera.tag = "MainCamera";
         camera.transform.localPosition = new Vector3(0, 0, -10);
-        camera.Add<Camera>();
-        camera.Add<CameraControl>();
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraControl>();
 
         var canvas = SceneBuilder.UINode("Canvas", null).transform;
         GamePad(canvas);
@@ -48,13 +48,13 @@ public static class GameSceneBuilder
         foreach (var side in new[] { -1, 1 })
         {
             var zone = SceneBuilder.Node(side < 0 ? "LeftBoundary" : "RightBoundary", null, side * 6.5f, 0);
-            var box = zone.Add<BoxCollider2D>();
+            var box = zone.AddComponent<BoxCollider2D>();
             box.size = new Vector2(1, 40);
             box.isTrigger = true;
-            zone.Add<BoundaryZone>();
+            zone.AddComponent<BoundaryZone>();
         }
 
-        var stage = SceneBuilder.Node("Stage").Add<StageControl>();
+        var stage = SceneBuilder.Node("Stage").AddComponent<StageControl>();
         stage._Layers = new Transform[3];
         for (int i = 0; i < stage._Layers.Length; i++)
         {
@@ -63,8 +63,8 @@ public static class GameSceneBuilder
         stage._StartLayerIndex = 1;
 
         var text = SceneBuilder.Node("RandomText", null, 0, 3);
-        text.Add<TextMesh>();
-        text.Add<RandomText>()._Texts = new[] { "Run!", "Jump!", "Don't stop!" };
+        text.AddComponent<TextMesh>();
+        text.AddComponent<RandomText>()._Texts = new[] { "Run!", "Jump!", "Don't stop!" };
     }
 
     static T Spawner<T>(string name, ActorType[] types, params Vector2[] positions) where T : Spawner
@@ -74,7 +74,7 @@ public static class GameSceneBuilder
         {
             SceneBuilder.Node("Position", go.transform, position.x, position.y);
         }
-        var spawner = go.Add<T>();
+        var spawner = go.AddComponent<T>();
         spawner._SpawnTypes = types;
         return spawner;
     }

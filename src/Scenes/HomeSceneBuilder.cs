@@ -13,7 +13,7 @@ public static class HomeSceneBuilder
 
     public static void Build()
     {
-        var scene = SceneBuilder.Node("HomeScene").Add<HomeScene>();
+        var scene = SceneBuilder.Node("HomeScene").AddComponent<HomeScene>();
         scene._PlayBGMOnLoad = true;
         scene._BGMList = new[] { MusicEnum.HOME };
 

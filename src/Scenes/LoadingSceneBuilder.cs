@@ -14,7 +14,7 @@ public static class LoadingSceneBuilder
 
     public static void Build()
     {
-        SceneBuilder.Node("GameApplication").Add<GameApplication>();
+        SceneBuilder.Node("GameApplication").AddComponent<GameApplication>();
 
         var heros = new HeroData[HERO_IDS.Length];
         var controllers = new HeroAnimation[HERO_IDS.Length];
@@ -24,16 +24,16 @@ public static class LoadingSceneBuilder
             heros[i] = new HeroData { HeroId = HERO_IDS[i], Price = HERO_PRICES[i], Image = Sprite.Blank("Hero" + HERO_IDS[i]), AnimatorController = controller };
             controllers[i] = new HeroAnimation { _AnimationController = controller, _Name = "Hero" + HERO_IDS[i] };
         }
-        var data = SceneBuilder.Node("DataConfig").Add<DataConfig>();
+        var data = SceneBuilder.Node("DataConfig").AddComponent<DataConfig>();
         data._Heros = heros;
         data._HerosInShop = Array.ConvertAll(HERO_IDS, id => new HeroShopData { HeroId = id });
         data._RetryPrice = 20;
 
-        var factory = SceneBuilder.Node("ActorFactory").Add<ActorFactory>();
+        var factory = SceneBuilder.Node("ActorFactory").AddComponent<ActorFactory>();
         factory._ActorTypeGroups = Prefabs.ActorTypeGroups();
         factory._MobGroupDefines = Prefabs.MobGroups();
 
-        var sprites = SceneBuilder.Node("SpriteManager").Add<SpriteManager>();
+        var sprites = SceneBuilder.Node("SpriteManager").AddComponent<SpriteManager>();
         sprites._DefaultHeroId = HERO_IDS[0];
         sprites._DefaultHeroAnimation = controllers[0];
         sprites._HeroIdList = HERO_IDS[1..];
@@ -41,13 +41,13 @@ public static class LoadingSceneBuilder
         sprites._AllSprites = new List<Sprite> { Sprite.Blank(Prefabs.HERO_SPRITE), Sprite.Blank(Prefabs.HERO_SHADOW_SPRITE) };
 
         var audioObject = SceneBuilder.Node("AudioController");
-        var audio = audioObject.Add<AudioController>();
-        audio._SoundSource = audioObject.Add<AudioSource>();
-        audio._MusicSource = audioObject.Add<AudioSource>();
+        var audio = audioObject.AddComponent<AudioController>();
+        audio._SoundSource = audioObject.AddComponent<AudioSource>();
+        audio._MusicSource = audioObject.AddComponent<AudioSource>();
         audio._Sounds = Clips<SoundEnum>();
         audio._Musics = Clips<MusicEnum>();
 
-        SceneBuilder.Node("LoadingScene").Add<LoadingScene>();
+        SceneBuilder.Node("LoadingScene").AddComponent<LoadingScene>();
     }
 
     static AudioClip[] Clips<T>() where T : struct, Enum

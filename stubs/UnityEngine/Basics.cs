@@ -137,6 +137,7 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         [SerializeField] Material m_SharedMaterial;
+        [SerializeField] int m_SortingOrder;
         Material _instance;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Material sharedMaterial { get => m_SharedMaterial ??= new Material(); set { m_SharedMaterial = value; _instance = null; } }
@@ -146,17 +147,15 @@ namespace UnityEngine
             get => _instance ??= (m_SharedMaterial = new Material(sharedMaterial));
             set { m_SharedMaterial = value; _instance = value; }
         }
-        public int sortingOrder { get; set; }
+        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }
 
     public class SpriteRenderer : Renderer
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] int m_SortingOrder;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get => m_Color; set => m_Color = value; }
-        public new int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }
 
     public class TextMesh : Component
