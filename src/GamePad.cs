@@ -152,7 +152,7 @@ public class GamePad : MonoBehaviour
     {
         if(!Application.isMobilePlatform)
         {
-            if(Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.UpArrow))
+            if(Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.UpArrow))
             {
                 _jumpCounter = _jumpCounter + 1;
             }
@@ -211,7 +211,7 @@ public class GamePad : MonoBehaviour
         }
         else
         {
-            _jumpPressTime += Time.fixedTime;
+            _jumpPressTime += Time.fixedDeltaTime;
 
             //Send jump command in first time.
             if(!_jumpCmdFired)

@@ -149,6 +149,14 @@ public class GameTests : GameTest
         Assert.Equal(-1.15f, Pos(Hero).y, 2);
         Engine.Tap(KeyCode.UpArrow);
         Assert.True(body.velocity.y > 6);
+
+        // A held key is one jump, and past the dash time the dash carries how long it is held.
+        Engine.Wait(1.5f);
+        Engine.Press(KeyCode.Space);
+        Engine.Wait(0.3f);
+        Assert.InRange(GamePad.Instance.GetCommand(GamePad.COMMAND_TYPE.DASH), 0.28f, 0.32f);
+        Assert.True(body.velocity.y > 0 && body.velocity.y < 6, "no second jump while held");
+        Engine.Release(KeyCode.Space);
     }
 
     [Fact]
@@ -418,6 +426,15 @@ public class GameTests : GameTest
         Assert.Contains("[replay] resume recording", Printed);
         Hold(KeyCode.D, 0.4f);
         Assert.Equal(at.x + 1, Pos(Hero).x, 1);
+
+        // The record toggle pauses the capture, and a pause of the game does not resume it.
+        var record = Find<ToggleButton>("RecordButton");
+        record.isOn = false; record.isOn = true; record.isOn = false;
+        Assert.True(Everyplay.IsPaused());
+        Click("PlayToggle"); Click("PlayToggle"); Engine.Wait(0.4f);
+        Assert.True(Everyplay.IsPaused());
+        record.isOn = true;
+        Assert.False(Everyplay.IsPaused());
     }
 
     [Theory]
