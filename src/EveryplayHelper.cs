@@ -1,7 +1,7 @@
 /*
  * Implements IReplayService by forwarding each call straight to the static Everyplay API.
  * Thumbnails take two steps: TakeThumbnail stores the callback and asks Everyplay for one. Later,
- * onTakeThumbnailReady hands over the texture and clears the callback.
+ * onTakeThumbnailReady, subscribed in Init, hands over the texture and clears the callback.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -19,6 +19,7 @@ public class EveryplayHelper : IReplayService
 		// Marks the device as not low on memory and turns recording off on single-core devices.
 		Everyplay.SetLowMemoryDevice(false);
 		Everyplay.SetDisableSingleCoreDevices(true);
+		Everyplay.ThumbnailReady += onTakeThumbnailReady;
 		return true;
 	}
 

@@ -23,6 +23,9 @@ public class StartTests : GameTest
         Assert.Contains("[audio] HOME (music)", Printed);
         Assert.Contains(Printed, l => l.StartsWith("[analytics] Start"));
         Assert.Contains(Printed, l => l.StartsWith("[replay]"));
+        Texture2D thumbnail = null;
+        ReplayService.Instance.TakeThumbnail((texture, portrait) => thumbnail = texture);
+        Assert.NotNull(thumbnail);
 
         int hero = Account.Inventory.HeroInBattle;
         Restart();

@@ -1,5 +1,6 @@
 // Stand-in for the Everyplay replay SDK (global static class Everyplay): recording is always supported
 // and ready; it keeps recording/paused state, the max length and the metadata; prints "[replay] …" per call.
+// A thumbnail is handed at once to ThumbnailReady: the target texture, or a blank one of the screen's size.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,8 +11,12 @@ public static class Everyplay
 {
     static bool _recording, _paused;
     static int _maxSeconds;
+    static Texture2D _thumbnailTarget;
     static readonly Dictionary<string, object> _metadata = new Dictionary<string, object>();
-    static Everyplay() { Engine.OnReset += () => { _recording = _paused = false; _maxSeconds = 0; _metadata.Clear(); }; }
+    static Everyplay() { Engine.OnReset += () => { _recording = _paused = false; _maxSeconds = 0; _metadata.Clear(); _thumbnailTarget = null; ThumbnailReady = null; }; }
+
+    /// <summary>Raised with the thumbnail texture and whether the screen is portrait.</summary>
+    public static event Action<Texture2D, bool> ThumbnailReady;
     static void Say(string s) => SdkLog.Line("[replay] " + s);
 
     /// <summary>Stand-in only: the last maximum recording length set, in seconds (0 = none).</summary>
@@ -39,6 +44,10 @@ public static class Everyplay
         Say("metadata " + string.Join(", ", data.Select(p => p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
     }
     public static void SetMaxRecordingSecondsLength(int seconds) { _maxSeconds = seconds; Say($"max length {seconds}"); }
-    public static void SetThumbnailTargetTexture(Texture2D texture) => Say($"thumbnail target {texture?.width}x{texture?.height}");
-    public static void TakeThumbnail() => Say("take thumbnail");
+    public static void SetThumbnailTargetTexture(Texture2D texture) { _thumbnailTarget = texture; Say($"thumbnail target {texture?.width}x{texture?.height}"); }
+    public static void TakeThumbnail()
+    {
+        Say("take thumbnail");
+        ThumbnailReady?.Invoke(_thumbnailTarget ?? new Texture2D(Screen.width, Screen.height), Screen.height > Screen.width);
+    }
 }
