@@ -136,6 +136,7 @@ public class GamePlayUI : UIBase
 	{
 		_recording = RECORDING_STATE.PAUSE;
 		showManualRecordState (false);
+		ReplayService.Instance.PauseRecord ();
 
 		(GameApplication.Instance.ActiveScene as GameScene).UpdateRecordState (false);
 	}
@@ -143,6 +144,7 @@ public class GamePlayUI : UIBase
 	void resumeRecording() {
 		_recording = RECORDING_STATE.BEGIN;
 		showManualRecordState (true);
+		ReplayService.Instance.ResumeRecord ();
 		(GameApplication.Instance.ActiveScene as GameScene).UpdateRecordState (true);
 	}
 

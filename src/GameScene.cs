@@ -193,7 +193,7 @@ public class GameScene : SceneControl
 
     public void SaveRecordStateAndPause()
     {
-        _savedRecordingState = ReplayService.Instance.IsRecording;
+        _savedRecordingState = ReplayService.Instance.IsRecording && !ReplayService.Instance.IsPaused;
 
         if (_savedRecordingState)
         {
