@@ -215,6 +215,7 @@ public class PatrolBehaviour : MinionMoveBehaviour
 				{
 					fd = -1;
 				}
+				break;
 			}
 		}
 

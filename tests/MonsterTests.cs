@@ -194,6 +194,15 @@ public class MonsterTests : GameTest
         Assert.Equal(V(0, 1, 1, 1, 1, 0, 0, 0), Route(Vector3.zero, V(1, 0, 1, 1, 0, 1), relative: false, revert: true));
         Assert.Equal(V(1, 0, 1, 1, 0, 1, 1, 1, 1, 0, 0, 0), Route(Vector3.zero, V(1, 0, 0, 1, -1, 0), pingpong: true, revert: true, legs: 6));
         Assert.Equal(V(0, 1, 1, 1, 1, 0, 0, 0), Route(Vector3.zero, V(1, 0, 0, 1, -1, 0, 0, -1), revert: true));
+
+        // Each leg faces the way it goes: right to x 1, then left to x -1.
+        var patrol = new GameObject("Facing").AddComponent<PatrolBehaviour>();
+        (patrol._WayPoints, patrol._UseRelativePosition, patrol._DelayOnArrive) = (V(1, 0, -1, 0), false, 0);
+        patrol.MoveToTargetPosition(Vector3.zero);
+        Engine.Wait(0.5f);
+        Assert.Equal(1, patrol.transform.localScale.x);
+        Engine.Wait(1f);
+        Assert.Equal(-1, patrol.transform.localScale.x);
     }
 
     [Fact]
