@@ -130,11 +130,15 @@ public class GameApplication : MonoBehaviour
 
     IEnumerator checkLoadingProgress( Action<AsyncOperation> loadCallback )
     {
-        // The callback receives the same operation every frame, including after it completes, for
-        // as long as _loadOperation is non-null.
+        // The callback receives the operation every frame until it completes, the last time with
+        // isDone set; then _loadOperation is cleared.
         while(_loadOperation != null)
         {
             loadCallback( _loadOperation );
+            if(_loadOperation.isDone)
+            {
+                _loadOperation = null;
+            }
             yield return null;
         }
     }

@@ -1,4 +1,5 @@
 // The Home screen's jobs, driven as a player would: sound toggle, ranking, shop, stage selection.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -208,6 +209,13 @@ public class HomeTests : GameTest
         Engine.Frames(2);
         Assert.Equal("Game", Engine.SceneName);
         Assert.Equal(1, GameCounter.CurrentGame.CurrentLevel);
+
+        var seen = new List<bool>();
+        GameApplication.Instance.LoadScene(HomeScene.SceneName, loadCallback: operation => seen.Add(operation.isDone));
+        Engine.Frames(10);
+        Assert.Equal("Home", Engine.SceneName);
+        Assert.True(seen.Last());
+        Assert.Single(seen, true);
     }
 
     static Image Cover(int stage) =>
