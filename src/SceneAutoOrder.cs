@@ -16,7 +16,7 @@ public class SceneAutoOrder : MonoBehaviour {
         SpriteRenderer sr = this.GetComponent<SpriteRenderer>();
         if (null != sr)
         {
-            sr.sortingOrder = _BaseOrder - (int)(transform.position.y * 10);
+            sr.sortingOrder = _BaseOrder - (int)(transform.position.y * _OrderScale);
         }
     }
 }//end of class

@@ -29,6 +29,7 @@ public class ToggleButton : Toggle
         updateOnState(isOn);
 
         //  イベント登録する
+        onValueChanged.RemoveListener(updateOnState);
         onValueChanged.AddListener(updateOnState);
     }
     /// <summary>

@@ -20,7 +20,7 @@ public class TouchView : MonoBehaviour {
         foreach(Touch t in touches)
         {
             GUI.Box(new Rect(_Origin.x, _Origin.y + (_Height+2)*counter, _Width, _Height), 
-                string.Format("[{4}] #{0} [{1:0.0},{2:0.0}] [t:{3:F.0}] ", counter, t.position.x, t.position.y, t.deltaTime, t.fingerId));
+                string.Format("[{4}] #{0} [{1:0.0},{2:0.0}] [t:{3:F3}] ", counter, t.position.x, t.position.y, t.deltaTime, t.fingerId));
             
             ++counter;
         }
