@@ -170,12 +170,18 @@ public class MonsterTests : GameTest
         Assert.Contains("[audio] GAMEPLAY_HERO_DIE_05", Printed);
     }
 
-    Vector3[] Route(Vector3 start, Vector3[] points, bool relative = true, bool pingpong = false, bool revert = false, int legs = 4)
+    static PatrolBehaviour Patrol(Vector3 start, Vector3[] points, bool relative = true, bool pingpong = false, bool revert = false)
     {
         var patrol = new GameObject("Patrol").AddComponent<PatrolBehaviour>();
         patrol.transform.localPosition = start;
         (patrol._WayPoints, patrol._UseRelativePosition, patrol._Pingpong, patrol._RevertPath, patrol._DelayOnArrive) = (points, relative, pingpong, revert, 0);
         patrol.MoveToTargetPosition(Vector3.zero);
+        return patrol;
+    }
+
+    Vector3[] Route(Vector3 start, Vector3[] points, bool relative = true, bool pingpong = false, bool revert = false, int legs = 4)
+    {
+        var patrol = Patrol(start, points, relative, pingpong, revert);
         return Enumerable.Range(0, legs).Select(_ =>
         {
             Engine.Wait(1f);
@@ -196,9 +202,7 @@ public class MonsterTests : GameTest
         Assert.Equal(V(0, 1, 1, 1, 1, 0, 0, 0), Route(Vector3.zero, V(1, 0, 0, 1, -1, 0, 0, -1), revert: true));
 
         // Each leg faces the way it goes: right to x 1, then left to x -1.
-        var patrol = new GameObject("Facing").AddComponent<PatrolBehaviour>();
-        (patrol._WayPoints, patrol._UseRelativePosition, patrol._DelayOnArrive) = (V(1, 0, -1, 0), false, 0);
-        patrol.MoveToTargetPosition(Vector3.zero);
+        var patrol = Patrol(Vector3.zero, V(1, 0, -1, 0), relative: false);
         Engine.Wait(0.5f);
         Assert.Equal(1, patrol.transform.localScale.x);
         Engine.Wait(1f);
