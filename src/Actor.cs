@@ -24,7 +24,7 @@ public class Actor : MonoBehaviour
     public const string ANIMATION_STATE_DEAD = "Dead";
     public const string ANIMATION_STATE_DEAD_DONE = "DeadDone";
     public const string ANIMATION_STATE_REVIVE = "Revive";
-    public const string ANIMATION_STATE_CAST_KILL = "CastSkill";
+    public const string ANIMATION_STATE_CAST_SKILL = "CastSkill";
     public const string ANIMATION_STATE_TRANSFORM = "Transform";
 
     /// <summary>

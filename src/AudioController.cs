@@ -64,7 +64,7 @@ public class AudioController : MonoBehaviour
         }
     }
 
-    public void StopMuisc()
+    public void StopMusic()
     {
         _MusicSource.Stop();
         CurrentBGM = MusicEnum.NULL;

@@ -46,7 +46,7 @@ public class CameraControl : MonoBehaviour
     {
         if(_focusTarget != null)
         {
-            focusOnTarget2(_focusTarget);
+            followTargetHeight(_focusTarget);
         }
     }
     
@@ -94,7 +94,7 @@ public class CameraControl : MonoBehaviour
         transform.DOLookAt( lookAtPos, 0.1f );
     }
 
-    private void focusOnTarget2( Transform target )
+    private void followTargetHeight( Transform target )
     {
         var diff = target.position - _targetOriginPosition;
 

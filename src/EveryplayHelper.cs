@@ -108,12 +108,12 @@ public class EveryplayHelper : IReplayService
 	/// The callback is cleared after one use, so a later ready notice without a new request does
 	/// nothing.
 	/// </summary>
-	private void onTakeThumbnailReady(Texture2D texture, bool portait)
+	private void onTakeThumbnailReady(Texture2D texture, bool portrait)
 	{
 		Debug.Log("TakeThumbnail ready");
 		if( _onThumbnailReadyAction != null )
 		{
-			_onThumbnailReadyAction(texture, portait);
+			_onThumbnailReadyAction(texture, portrait);
 			_onThumbnailReadyAction = null;
 		}
 	}

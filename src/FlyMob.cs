@@ -176,7 +176,7 @@ public class FlyMob : MobActor
 	{
 		switch (stateName)
 		{
-			case ANIMATION_STATE_CAST_KILL:
+			case ANIMATION_STATE_CAST_SKILL:
 				onCastSkill ();
 				break;
 
@@ -200,7 +200,7 @@ public class FlyMob : MobActor
 
 	private void castSkillOnce ()
 	{
-		_bodyAnimator.Play (ANIMATION_STATE_CAST_KILL);
+		_bodyAnimator.Play (ANIMATION_STATE_CAST_SKILL);
 	}
 
 	private void onCastSkill ()

@@ -33,7 +33,7 @@ public static class GamePlayCommands
 		return new ZALVINORSimpleCommand(command == null ? COMMAND_NEW_GAME : command.Name,
 		                            () =>
 		                            {
-		AudioController.Instance.StopMuisc();
+		AudioController.Instance.StopMusic();
 		});
 	}
 

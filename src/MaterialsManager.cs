@@ -23,9 +23,9 @@ public class MaterialConfig {
 public class MaterialsManager : MonoBehaviour {
 	public MaterialConfig[] _MaterialConfigs;
 	private void Awake() {
-		updateMaterails();
+		updateMaterials();
 	}
-	private void updateMaterails() {
+	private void updateMaterials() {
 		if (_MaterialConfigs == null) return;
 		foreach(var config in _MaterialConfigs) {
 			if (config._RenderQueueConfig._RenderQueue != RENDER_QUEUE.DEFAULT) {

@@ -41,9 +41,9 @@ public class MinionActor : MobActor
 	{
 		get
 		{
-			List<string> iet = new List<string> (base.InterestedEvents);
-			iet.Add (FlyMob.EVENT_DEAD);
-			return iet;
+			List<string> interestedEvents = new List<string> (base.InterestedEvents);
+			interestedEvents.Add (FlyMob.EVENT_DEAD);
+			return interestedEvents;
 		}
 	}
 	

@@ -30,15 +30,15 @@ public static class MonoBehaviourExtension {
 		if (callback != null) callback();
 	}
 
-	public static void StartCoroutineDelay(this MonoBehaviour _monoBehaviour, Action fn0, float delay = -1, bool unscaled = false)
+	public static void StartCoroutineDelay(this MonoBehaviour _monoBehaviour, Action callback, float delay = -1, bool unscaled = false)
 	{
-		// A negative delay, including the default -1, calls fn0 at once without a coroutine.
+		// A negative delay, including the default -1, calls callback at once without a coroutine.
 		if (delay < 0)
 		{
-			fn0();
+			callback();
 			return;
 		}
-		_monoBehaviour.StartCoroutine(DelayedCoroutine(_monoBehaviour, fn0, delay, unscaled));
+		_monoBehaviour.StartCoroutine(DelayedCoroutine(_monoBehaviour, callback, delay, unscaled));
 	}
 
 	public static void PlayAnimation(this MonoBehaviour _monoBehaviour, Animator _animator, string stateName, Action<string,bool> actionOnEnd) {

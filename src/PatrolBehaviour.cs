@@ -41,8 +41,8 @@ public class PatrolBehaviour : MinionMoveBehaviour
 			return null;
 		}
 
-		//refact route
-		Vector3[] points = refactRoute (startPosition, wayPoints, relativePosition, pingpong, revertPath);
+		//build route
+		Vector3[] points = buildRoute (startPosition, wayPoints, relativePosition, pingpong, revertPath);
 
 		Sequence sq = DOTween.Sequence ();
 		Vector3 currentPos = points [0];
@@ -121,7 +121,7 @@ public class PatrolBehaviour : MinionMoveBehaviour
 	}
 
 	/// <summary>
-	/// Refacts the route.
+	/// Builds the route.
 	/// </summary>
 	/// <returns>The route.</returns>
 	/// <param name="startPosition">Start position.</param>
@@ -129,8 +129,8 @@ public class PatrolBehaviour : MinionMoveBehaviour
 	/// <param name="relativePos">If set to <c>true</c> relative position.</param>
 	/// <param name="pingpong">If set to <c>true</c> circle pingpong.</param>
 	/// <param name="revert">If set to <c>true</c> revert.</param>
-	private Vector3[] refactRoute (Vector3 startPosition, Vector3[] wayPoints, bool relativePos,
-	                               bool pingpong, bool revert)
+	private Vector3[] buildRoute (Vector3 startPosition, Vector3[] wayPoints, bool relativePos,
+	                              bool pingpong, bool revert)
 	{
 		Vector3 startPos = startPosition;
 		if (relativePos)

@@ -31,7 +31,7 @@ public class ShadowActor : MobActor
 
 		copyHeroState (hero.CurrentState);
 
-		changeAplha (IDLE_ALPHA, delay - 0.5f, 1, 0.5f);
+		changeAlpha (IDLE_ALPHA, delay - 0.5f, 1, 0.5f);
 		this.StartCoroutineDelay (() =>
 		{
 			GoAlive ();
@@ -48,10 +48,10 @@ public class ShadowActor : MobActor
 		}
 	}
 
-	private void changeAplha (float beginAlpah, float stayDuration, float finalAlpha, float duration)
+	private void changeAlpha (float beginAlpha, float stayDuration, float finalAlpha, float duration)
 	{
 		Color col = _bodyRenderer.color;
-		col.a = beginAlpah;
+		col.a = beginAlpha;
 		_bodyRenderer.color = col;
 
 		Sequence sq = DOTween.Sequence ();
@@ -155,7 +155,7 @@ public class ShadowActor : MobActor
 		
 		_recorder.StartRecord (true);
 
-		changeAplha (IDLE_ALPHA, 0.5f, 1, 0.5f);
+		changeAlpha (IDLE_ALPHA, 0.5f, 1, 0.5f);
 	}
 
 	public override void OnEnterHeroTransformState ()

@@ -115,7 +115,7 @@ public static class UIUtils
 	///</Summary>
 	public static void BindToggleEvent(
 		Toggle source,
-	    UnityAction<bool> toggleEventHanlder,
+	    UnityAction<bool> toggleEventHandler,
 		SoundEnum sound = SoundEnum.NONE
 	)
 	{
@@ -132,7 +132,7 @@ public static class UIUtils
 				AudioController.Instance.PlaySound(sound);
 			}
 
-			toggleEventHanlder(v); 
+			toggleEventHandler(v); 
 		});
 	}
 
@@ -169,7 +169,7 @@ public static class UIUtils
 	/// </summary>
 	public static void BindSliderEvent(
 		Slider source,
-	    UnityAction<float> eventHanlder
+	    UnityAction<float> eventHandler
 	)
 	{
 		if( source == null )
@@ -178,6 +178,6 @@ public static class UIUtils
 			return;
 		}
 
-		source.onValueChanged.AddListener(eventHanlder);
+		source.onValueChanged.AddListener(eventHandler);
 	}
 }

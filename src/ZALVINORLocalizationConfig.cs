@@ -27,7 +27,7 @@ public static class ZALVINORLocalizationConfig
     }
 
     [System.Serializable]
-    public class TextrueResource : LocalizedResource<Texture>
+    public class TextureResource : LocalizedResource<Texture>
     {
         public List<Texture> Values
         {

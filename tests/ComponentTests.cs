@@ -36,7 +36,7 @@ public class ComponentTests : GameTest
     }
 
     static ZALVINORControlCenter Center => ZALVINORControlCenter.Instance;
-    static HeroAnimationState Hero(string state, bool exit = false) => new HeroAnimationState { _StateName = state, _FireExitEvent = exit };
+    static HeroAnimationState NewHeroAnimationState(string state, bool exit = false) => new HeroAnimationState { _StateName = state, _FireExitEvent = exit };
     static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
     [Fact]
@@ -69,7 +69,7 @@ public class ComponentTests : GameTest
     {
         using var seen = new Observer(HeroAnimationState.HERO_ANIMATION_ENTER_EVENT, HeroAnimationState.HERO_ANIMATION_EXIT_EVENT);
         Add<Animator>("Hero").runtimeAnimatorController = new RuntimeAnimatorController("Hero")
-            .State("Born", 0.1f, "Idle", null, Hero("Born", exit: true)).State("Idle", 1, null, null, Hero("Idle"));
+            .State("Born", 0.1f, "Idle", null, NewHeroAnimationState("Born", exit: true)).State("Idle", 1, null, null, NewHeroAnimationState("Idle"));
         RuntimeAnimatorController Actor(bool up) => new RuntimeAnimatorController("Actor").State("Born", 0.1f, "Alive", null,
             new ActorAnimationState { _StateName = "Born", _FireExitEvent = true, _ActorInParent = up })
             .State("Alive", 1, null, null, new ActorAnimationState { _StateName = "Alive", _ActorInParent = up });

@@ -32,7 +32,7 @@ public static class Prefabs
                 .State(Actor.ANIMATION_STATE_ALIVE, 0.1f, "Idle", null, AnimationState(Actor.ANIMATION_STATE_ALIVE, false));
         }
         return controller.State("Idle", 1f)
-            .State(Actor.ANIMATION_STATE_CAST_KILL, 0.3f, "Idle", null, AnimationState(Actor.ANIMATION_STATE_CAST_KILL, true))
+            .State(Actor.ANIMATION_STATE_CAST_SKILL, 0.3f, "Idle", null, AnimationState(Actor.ANIMATION_STATE_CAST_SKILL, true))
             .State(Actor.ANIMATION_STATE_DEAD, 0.3f, Actor.ANIMATION_STATE_DEAD_DONE)
             .State(Actor.ANIMATION_STATE_DEAD_DONE, 1f, null, null, AnimationState(Actor.ANIMATION_STATE_DEAD_DONE, false))
             .State("DropReady", 1f);

@@ -8,19 +8,19 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         static Tweener To(Transform t, float duration, Func<Action<float>> begin) => new Tweener(t, duration, begin);
-        static float L(float a, float b, float f) => a + (b - a) * f;
+        static float LerpUnclamped(float a, float b, float f) => a + (b - a) * f;
         static Vector3 Snap(Vector3 v, bool snapping) => snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
             To(t, duration, () => { var s = t.position; return f => t.position = Vector3.Lerp(s, endValue, f); });
         public static Tweener DOMoveX(this Transform t, float endValue, float duration) =>
-            To(t, duration, () => { var s = t.position.x; return f => { var p = t.position; p.x = L(s, endValue, f); t.position = p; }; });
+            To(t, duration, () => { var s = t.position.x; return f => { var p = t.position; p.x = LerpUnclamped(s, endValue, f); t.position = p; }; });
         public static Tweener DOMoveY(this Transform t, float endValue, float duration) =>
-            To(t, duration, () => { var s = t.position.y; return f => { var p = t.position; p.y = L(s, endValue, f); t.position = p; }; });
+            To(t, duration, () => { var s = t.position.y; return f => { var p = t.position; p.y = LerpUnclamped(s, endValue, f); t.position = p; }; });
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
             To(t, duration, () => { var s = t.localPosition; return f => t.localPosition = Vector3.Lerp(s, endValue, f); });
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration) =>
-            To(t, duration, () => { var s = t.localPosition.y; return f => { var p = t.localPosition; p.y = L(s, endValue, f); t.localPosition = p; }; });
+            To(t, duration, () => { var s = t.localPosition.y; return f => { var p = t.localPosition; p.y = LerpUnclamped(s, endValue, f); t.localPosition = p; }; });
 
         public static Tweener DOShakePosition(this Transform t, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true) =>
             t.DOShakePosition(duration, new Vector3(strength, strength, 0), vibrato, randomness, snapping, fadeOut);
@@ -52,7 +52,7 @@ namespace DG.Tweening
                 if (s.x * e.x + s.y * e.y + s.z * e.z + s.w * e.w < 0) e = new Quaternion(-e.x, -e.y, -e.z, -e.w);
                 return f =>
                 {
-                    var q = new Quaternion(L(s.x, e.x, f), L(s.y, e.y, f), L(s.z, e.z, f), L(s.w, e.w, f));
+                    var q = new Quaternion(LerpUnclamped(s.x, e.x, f), LerpUnclamped(s.y, e.y, f), LerpUnclamped(s.z, e.z, f), LerpUnclamped(s.w, e.w, f));
                     float m = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
                     t.rotation = new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
                 };
