@@ -52,8 +52,7 @@ public class BonusTreasureActor : BasePickupActor
 
         if (_bodyAnimator != null && this._isKilledByHero)
         {
-            var targetPosition = transform.position.y;
-            transform.DOMoveY(targetPosition+0.1f, 0.1f);
+            transform.DOMoveY(transform.position.y + 0.1f, 0.1f);
         }
     }
 

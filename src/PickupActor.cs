@@ -48,8 +48,7 @@ public class PickupActor : BasePickupActor {
 
     protected virtual void playDeadAction()
     {
-        var targetPosition = transform.position.y;
-        transform.DOMoveY(targetPosition+0.6f, 0.3f);
+        transform.DOMoveY(transform.position.y + 0.6f, 0.3f);
     }
 
     #endregion

@@ -56,8 +56,7 @@ public class PowerupActor : PickupActor
 
     protected override void playDeadAction()
     {
-        var targetPosition = transform.position.y;
-        transform.DOMoveY(targetPosition+0.6f, 0.3f).SetUpdate(true);
+        transform.DOMoveY(transform.position.y + 0.6f, 0.3f).SetUpdate(true);
     }
 
     protected override void killedByHero(HeroActor hero)

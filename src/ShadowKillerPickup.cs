@@ -32,8 +32,7 @@ public class ShadowKillerPickup : BasePickupActor
             _bodyAnimator.Play(ANIMATION_STATE_DEAD);
             if (_isKilledByHero)
             {
-                var targetPosition = transform.position.y;
-                transform.DOMoveY(targetPosition+1f, 0.3f);
+                transform.DOMoveY(transform.position.y + 1f, 0.3f);
             }
         }
         else

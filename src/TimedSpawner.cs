@@ -103,8 +103,8 @@ public class TimedSpawner : Spawner
     protected override bool shouldSpawnSpecial()
     {
         bool shouldSpawnRetry = base.shouldSpawnSpecial();
-        bool enabled = GameCounter.CurrentGame.CanRetryByAds;
-        return shouldSpawnRetry && enabled;
+        bool canRetryByAds = GameCounter.CurrentGame.CanRetryByAds;
+        return shouldSpawnRetry && canRetryByAds;
     }
 
     protected override void spawn(int positionIndex, ActorType spawnType, bool special)

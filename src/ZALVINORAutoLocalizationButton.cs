@@ -72,34 +72,34 @@ public class ZALVINORAutoLocalizationButton : ZALVINORAutoLocalization
             return;
         }
 
-        ButtonSprites texture = null;
+        ButtonSprites sprites = null;
         foreach (var t in _localizedTextures)
         {
             if (t.Language == lan)
             {
-                texture = t.Resource;
+                sprites = t.Resource;
                 break;
             }
         }
 
-        if (texture != null)
+        if (sprites != null)
         {
-            if (texture.NormalSprite != null)
+            if (sprites.NormalSprite != null)
             {
-                _button.image.sprite = texture.NormalSprite;
+                _button.image.sprite = sprites.NormalSprite;
             }
 
             // A fresh SpriteState replaces the whole old one. A null pressed or disabled sprite
             // here clears any earlier one instead of keeping it, and the highlighted and selected
             // sprites are cleared too.
             SpriteState spriteState = new SpriteState();
-            if (texture.PressedSprite != null)
+            if (sprites.PressedSprite != null)
             {
-                spriteState.pressedSprite = texture.PressedSprite;
+                spriteState.pressedSprite = sprites.PressedSprite;
             }
-            if (texture.DisabledSprite != null)
+            if (sprites.DisabledSprite != null)
             {
-                spriteState.disabledSprite = texture.DisabledSprite;
+                spriteState.disabledSprite = sprites.DisabledSprite;
             }
             _button.spriteState = spriteState;
         }

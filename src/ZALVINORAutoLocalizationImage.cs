@@ -54,21 +54,21 @@ public class ZALVINORAutoLocalizationImage : ZALVINORAutoLocalization
             return;
         }
 
-        Sprite texture = null;
+        Sprite sprite = null;
         // The first entry with a matching language wins even if its sprite is empty. With no match
         // or an empty sprite, the image keeps its current sprite.
         foreach (var t in _localizedTextures)
         {
             if (t.Language == lan)
             {
-                texture = t.Resource as Sprite;
+                sprite = t.Resource;
                 break;
             }
         }
 
-        if (texture != null)
+        if (sprite != null)
         {
-            _image.sprite = texture;
+            _image.sprite = sprite;
         }
     }
 }
