@@ -132,8 +132,7 @@ public class Actor : MonoBehaviour
     /// </summary>
     protected virtual ActorState createActorState(string name)
     {
-        var ret = new ActorState(this, name);
-        return ret;
+        return new ActorState(this, name);
     }
 
     protected virtual ActorState createBornState()

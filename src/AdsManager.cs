@@ -43,10 +43,7 @@ public static class AdsManager
 
 	public static bool IsInterstitialReady()
 	{
-		bool ret = false;
-		ret = _interstitialProvider.IsInterstitialReady();
-
-		return ret;
+		return _interstitialProvider.IsInterstitialReady();
 	}
 
 	public static void ShowInterstitial()
@@ -56,10 +53,7 @@ public static class AdsManager
 
 	public static bool IsVideoAdsReady()
 	{
-		bool ret = false;
-		ret = _videoProvider.IsVideoReady();
-
-		return ret;
+		return _videoProvider.IsVideoReady();
 	}
 
 	public static void LoadVideoAds()

@@ -7,8 +7,6 @@ public class BatMoveBehaviour : MinionMoveBehaviour
 	{
 		base.MoveToTargetPosition (targetPosition);
 
-		Vector3 startPosition = transform.position;
-
 		Sequence sq = DOTween.Sequence ();
 		sq.Append (transform.DOMoveY (targetPosition.y, 2f));
 		sq.Append (transform.DOMoveX (targetPosition.x, 10f));

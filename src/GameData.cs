@@ -296,8 +296,7 @@ public class GameData
         byte[] data = ValueEncryptManager.ValueToByteArray<string>( json );
         byte[] encryptedData = ValueEncryptManager.Instance.Encrypt( data );
         // Base64 turns the encrypted bytes into text that PlayerPrefs can store as a string.
-        string base64str = Convert.ToBase64String( encryptedData );
-        return base64str;
+        return Convert.ToBase64String( encryptedData );
     }
 
     //convert from base64 string, decrypt it, then from json string

@@ -44,7 +44,6 @@ public class GameModeUI : UIBase
             if (stage.StageId < 99 && stage.StageId % 2 == 1)
             {
                 int reqScore = 0;
-                bool unlock = false;
                 switch (stage.StageId)
                 {
                     case 1:
@@ -60,8 +59,7 @@ public class GameModeUI : UIBase
 
                 stage.UnlockText.text = reqScore.ToString();
 
-                unlock = (GameApplication.Instance.CurrentAccount.GetLevel(stage.StageId - 1).BestScore >= reqScore);
-                if (unlock)
+                if (GameApplication.Instance.CurrentAccount.GetLevel(stage.StageId - 1).BestScore >= reqScore)
                 {
                     stage.UnlockText.gameObject.SetActive(false);
                     stage.StageButton.interactable = true;

@@ -107,7 +107,7 @@ public class HeroShopItem : MonoBehaviour {
 		if (result) {
 			_CellImage.sprite = _CellUnlockedSprite;
 
-			GameObject effectGo = Instantiate (_UnlockEffectPrefab) as GameObject;
+			GameObject effectGo = Instantiate (_UnlockEffectPrefab);
 			effectGo.transform.SetParent (this.transform);
 			effectGo.transform.SetAsLastSibling ();
 

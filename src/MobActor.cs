@@ -50,10 +50,8 @@ public class MobActor : Actor, IGIIEventObserver, IGIIEventObserverEx
 
 	protected Actor spawnBonusAtPosition (ActorType pickupType, Vector3 position, float angle = 0, float forceScale = 1, bool randomAngle = true)
 	{
-		Vector3 toPos = position;
-
 		var bonus = ActorFactory.Instance.CreateActor (pickupType);
-		bonus.transform.position = toPos;
+		bonus.transform.position = position;
 		bonus.gameObject.SetActive (true);
 
 		Vector3 angleDir = Vector3.up;

@@ -99,8 +99,7 @@ public class ResultUI : UIBase
 			var rect = new Rect ();
 			rect.width = Screen.width;
 			rect.height = Screen.height;
-			var spr = Sprite.Create (texture, rect, Vector2.one * 0.5f, 10.0f);
-			_PlaybackCover.sprite = spr;
+			_PlaybackCover.sprite = Sprite.Create (texture, rect, Vector2.one * 0.5f, 10.0f);
 			_PlaybackCover.SetNativeSize ();
 			_updateScreenshot = false;
 			Camera.onPostRender -= OnPostRenderCallback;

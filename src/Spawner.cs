@@ -67,11 +67,9 @@ public class Spawner : MonoBehaviour, IGIIEventObserver, IGIIEventObserverEx
     
     protected virtual bool shouldSpawnSpecial()
     {
-        bool ret = _specialCounter < _MaxSpecialCount &&
+        return _specialCounter < _MaxSpecialCount &&
                     Random.Range(0f, 1f) < _SpecialRate &&
                     _SpecialTypes != null && _SpecialTypes.Length > 0;
-
-        return ret;
     }
 
     protected void randomSpawn(int previousPosition)

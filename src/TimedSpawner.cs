@@ -91,13 +91,10 @@ public class TimedSpawner : Spawner
 
     private bool shouldSpawn()
     {
-        bool ret = false;
-        ret = !_spawnedObjectLive && !_flymobLive &&
+        return !_spawnedObjectLive && !_flymobLive &&
                     GameCounter.CurrentGame.PickupPicked >= (_previousPickupsOnSpawn + _SpawnOnPickupCount) && 
                     Time.time > (_previousSpawnTime + _SpawnDelay) && 
                     Random.Range(0f, 1f) < _Rate;
-
-        return ret;
     }
 
     protected override bool shouldSpawnSpecial()

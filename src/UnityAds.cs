@@ -10,8 +10,7 @@ public class UnityAds : AdsProvider
 
 	public override bool IsVideoReady()
 	{
-		bool result = UnityEngine.Advertisements.Advertisement.IsReady(UNITY_ADS_REWARDED_AD_ZONE);
-		return result;
+		return UnityEngine.Advertisements.Advertisement.IsReady(UNITY_ADS_REWARDED_AD_ZONE);
 	}
 
 	public override void ShowVideoAds(System.Action<bool> showAction)

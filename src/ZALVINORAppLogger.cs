@@ -104,8 +104,7 @@ public static class ZALVINORAppLogger
             }
             else
             {
-                int i = StringToType<int>(v, 0);
-                result = i > 0;
+                result = StringToType<int>(v, 0) > 0;
             }
 
             return (T)Convert.ChangeType(result,typeof(T));

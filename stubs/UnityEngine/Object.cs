@@ -81,8 +81,7 @@ namespace UnityEngine
         /// Find* ignores it and it survives scene loads; instantiating it gives a live copy.</summary>
         public static GameObject CreateAsset(string name)
         {
-            var go = new GameObject(name, true);
-            return go;
+            return new GameObject(name, true);
         }
 
         internal void Attach(Component c) { c._gameObject = this; _components.Add(c); }

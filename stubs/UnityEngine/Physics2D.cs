@@ -16,7 +16,7 @@ namespace UnityEngine
         public float gravityScale { get => m_GravityScale; set => m_GravityScale = value; }
         public float mass { get => m_Mass; set => m_Mass = value; }
         public void AddForce(Vector2 force) => _force += force;
-        public void AddRelativeForce(Vector2 force) => _force += (Vector2)(transform.rotation * (Vector3)force);
+        public void AddRelativeForce(Vector2 force) => _force += (Vector2)(transform.rotation * force);
     }
 
     public abstract class Collider2D : Behaviour
