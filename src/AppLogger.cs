@@ -52,7 +52,7 @@ public class AppLogger : ISingleton
 		if( _inited == false )
 		{
 			// Always starts with the Android key and the GooglePlay channel.
-			Umeng.Analytics.StartWithAppKeyAndChannelId(UMENG_ANDROID, "GooglePlay");
+			Umeng.Analytics.StartWithAppKeyAndChannelId(UMENG_ANDROID, ChannelId.GOOGLE_PLAY);
 			_inited = true;
 		}
 	}

@@ -11,7 +11,7 @@ public class BoundaryZone : MonoBehaviour
 {
     public virtual void OnTriggerEnter2D( Collider2D another )
     {
-        if(another.tag == "Actor")
+        if(another.tag == Actor.TAG)
         {
             var hero = another.GetComponent<HeroActor>();
             //Behavior for Hero

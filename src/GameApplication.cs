@@ -42,7 +42,7 @@ public class GameApplication : MonoBehaviour
         // Runs before any save is read, so a first-time player's inventory already holds a random
         // hero when loadInventory finds nothing stored and saves it.
         CurrentAccount.Inventory.Init();
-        ZALVINORControlCenter.Instance.ExecuteCommand( "Command.GameApp.Init" );
+        ZALVINORControlCenter.Instance.ExecuteCommand( GameAppCommands.COMMAND_INIT_APP );
     }
 
     private void prepareResources()

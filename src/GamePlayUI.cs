@@ -33,8 +33,8 @@ public class GamePlayUI : UIBase
 	{
 		base.BindUIComponents ();
 		UIUtils.BindToggleEvent (_PlayToggle, onPlayStateChange, SoundEnum.UI_DEFAULT_CLICK_01);
-		UIUtils.BindButtonWithEvent (_GoHomeButton, "Event.UI.Go.Home.On.Pause", SoundEnum.UI_DEFAULT_CLICK_01);
-		UIUtils.BindButtonWithEvent(_ReplayButton, "Event.UI.Replay.On.Pause", SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent (_GoHomeButton, UIEvents.EVENT_GO_HOME_ON_PAUSE, SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent(_ReplayButton, UIEvents.EVENT_REPLAY_ON_PAUSE, SoundEnum.UI_DEFAULT_CLICK_01);
 		UIUtils.BindToggleEvent (_RecordToggle, onRecordStateChange, SoundEnum.UI_DEFAULT_CLICK_01);
 
 		enableRecording (ReplayService.Instance.IsSupported && ReplayService.Instance.IsReady);
@@ -178,14 +178,14 @@ public class GamePlayUI : UIBase
 	protected override void addEventsToList ()
 	{
 		base.addEventsToList ();
-		addInterestedEvent("Event.GameCounter.Score.Updated");
+		addInterestedEvent(GameCounter.EVENT_SCORE_UPDATED);
 	}
 
 	public override bool OnEvent (IGIIEvent zalvinorEvent)
 	{
 		bool shouldStay = true;
 		switch (zalvinorEvent.Name) {
-		case "Event.GameCounter.Score.Updated":
+		case GameCounter.EVENT_SCORE_UPDATED:
 			onScoreUpdate((int)zalvinorEvent.Body);
 			break;
 		default:

@@ -509,7 +509,7 @@ public class HeroActor : Actor, IGIIEventObserver, IGIIEventObserverEx
         // UnscaledTime lets the death animation play regardless of Time.timeScale until onDeadDone
         // restores Normal.
         _bodyAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
-        _bodyAnimator.SetTrigger("Dead");
+        _bodyAnimator.SetTrigger(ANIMATOR_STATE_PAR_DEAD);
         AudioController.Instance.PlaySound(SoundEnum.GAMEPLAY_HERO_DIE_05);
         ZALVINORControlCenter.Instance.FireEvent(EVENT_DEAD, this);
         GameCounter.CurrentGame.AddHeroKilled(this);
@@ -530,7 +530,7 @@ public class HeroActor : Actor, IGIIEventObserver, IGIIEventObserverEx
     public virtual void OnEnterReviveState()
     {
         _bodyAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
-        _bodyAnimator.SetTrigger("Revive");
+        _bodyAnimator.SetTrigger(ANIMATOR_STATE_PAR_REVIVE);
         AudioController.Instance.PlaySound(SoundEnum.GAMEPLAY_HERO_BORN_14);
         ZALVINORControlCenter.Instance.FireEvent(EVENT_REVIVE, this);
     }
@@ -542,7 +542,7 @@ public class HeroActor : Actor, IGIIEventObserver, IGIIEventObserverEx
     {
         _bodyAnimator.updateMode = AnimatorUpdateMode.Normal;
         IsInvincible = true;
-        this.StartCoroutineDelay(onRevivedReady, 2);
+        this.StartCoroutineDelay(onRevivedReady, INVINCIBLE_DURATION);
         ZALVINORControlCenter.Instance.FireEvent(EVENT_REVIVE_DONE, this);
     }
 
@@ -574,7 +574,7 @@ public class HeroActor : Actor, IGIIEventObserver, IGIIEventObserverEx
     public virtual void OnExitTransformState()
     {
         IsInvincible = true;
-        this.StartCoroutineDelay(onHeroTransformReady, 2f);
+        this.StartCoroutineDelay(onHeroTransformReady, INVINCIBLE_DURATION);
         ZALVINORControlCenter.Instance.FireEvent(EVENT_TRANSFORM_DONE, this);
     }
 

@@ -34,8 +34,8 @@ public class HomeUI : UIBase
 	protected override void BindUIComponents ()
 	{
 		base.BindUIComponents ();
-		UIUtils.BindButtonWithEvent (_PlayButton, "Event.UI.GameMode", SoundEnum.UI_PLAY_GAME_02);
-		UIUtils.BindButtonWithEvent (_ShopButton, "Event.UI.Shop", SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent (_PlayButton, UIEvents.EVENT_GAME_MODE, SoundEnum.UI_PLAY_GAME_02);
+		UIUtils.BindButtonWithEvent (_ShopButton, UIEvents.EVENT_SHOP, SoundEnum.UI_DEFAULT_CLICK_01);
 		UIUtils.BindButtonEvent (_RankingButton, onRank, SoundEnum.UI_DEFAULT_CLICK_01);
 
 		UIUtils.BindToggleEvent (_SoundButton, onToggleSound, SoundEnum.UI_DEFAULT_CLICK_01);
@@ -65,12 +65,12 @@ public class HomeUI : UIBase
 
 	void onToggleSound (bool v)
 	{
-		ZALVINORControlCenter.Instance.FireEvent ("Event.UI.Sound.Toggle", v);
+		ZALVINORControlCenter.Instance.FireEvent (UIEvents.EVENT_SOUND_TOGGLE, v);
 	}
 
 	void onRank()
 	{
-		ZALVINORControlCenter.Instance.FireEvent ("Event.UI.Ranking");
+		ZALVINORControlCenter.Instance.FireEvent (UIEvents.EVENT_RANKING);
 	}
 
 	void onGameCenter ()

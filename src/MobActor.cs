@@ -260,31 +260,31 @@ public class MobActor : Actor, IGIIEventObserver, IGIIEventObserverEx
 	{
 		switch (zalvinorEvent.Name)
 		{
-			case "Event.Hero.Dead":
+			case HeroActor.EVENT_DEAD:
 				onHeroDead ((HeroActor)zalvinorEvent.Body);
 				break;
 				
-			case "Event.Hero.Revive":
+			case HeroActor.EVENT_REVIVE:
 				onHeroRevive ((HeroActor)zalvinorEvent.Body);
 				break;
 				
-			case "Event.Hero.Revive.Done":
+			case HeroActor.EVENT_REVIVE_DONE:
 				onHeroReviveDone ((HeroActor)zalvinorEvent.Body);
 				break;
 				
-			case "Event.Hero.Revive.Ready":
+			case HeroActor.EVENT_REVIVE_READY:
 				onHeroReviveReady ((HeroActor)zalvinorEvent.Body);
 				break;
 				
-			case "Event.Hero.Transform":
+			case HeroActor.EVENT_TRANSFORM:
 				onHeroTransformBegin ((HeroActor)zalvinorEvent.Body);
 				break;
 				
-			case "Event.Hero.Transform.Done":
+			case HeroActor.EVENT_TRANSFORM_DONE:
 				onHeroTransformDone ((HeroActor)zalvinorEvent.Body);
 				break;
 				
-			case "Event.Hero.Transform.Ready":
+			case HeroActor.EVENT_TRANSFORM_READY:
 				onHeroTransformReady ((HeroActor)zalvinorEvent.Body);
 				break;
 		}
@@ -296,8 +296,8 @@ public class MobActor : Actor, IGIIEventObserver, IGIIEventObserverEx
 	{
 		get
 		{
-			return new[]{ "Event.Hero.Dead", "Event.Hero.Revive", "Event.Hero.Revive.Done", "Event.Hero.Revive.Ready",
-				"Event.Hero.Transform", "Event.Hero.Transform.Done", "Event.Hero.Transform.Ready"
+			return new[]{ HeroActor.EVENT_DEAD, HeroActor.EVENT_REVIVE, HeroActor.EVENT_REVIVE_DONE, HeroActor.EVENT_REVIVE_READY,
+				HeroActor.EVENT_TRANSFORM, HeroActor.EVENT_TRANSFORM_DONE, HeroActor.EVENT_TRANSFORM_READY
 			};
 		}
 	}

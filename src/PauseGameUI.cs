@@ -15,9 +15,9 @@ public class PauseGameUI : UIBase
 	protected override void BindUIComponents ()
 	{
 		base.BindUIComponents ();
-		UIUtils.BindButtonWithEvent (_ResumeButton, "Event.UI.Resume", SoundEnum.UI_DEFAULT_CLICK_01);
-		UIUtils.BindButtonWithEvent(_GoHomeButton, "Event.UI.Go.Home.On.Pause", SoundEnum.UI_DEFAULT_CLICK_01);
-		UIUtils.BindButtonWithEvent(_ReplayButton, "Event.UI.Replay.On.Pause", SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent (_ResumeButton, UIEvents.EVENT_RESUME, SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent(_GoHomeButton, UIEvents.EVENT_GO_HOME_ON_PAUSE, SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent(_ReplayButton, UIEvents.EVENT_REPLAY_ON_PAUSE, SoundEnum.UI_DEFAULT_CLICK_01);
 	}
 	
 	public override void StaticBindUIComponents ()

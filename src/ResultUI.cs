@@ -56,9 +56,9 @@ public class ResultUI : UIBase
 	protected override void BindUIComponents ()
 	{
 		base.BindUIComponents ();
-		UIUtils.BindButtonWithEvent (_GoHomeButton, "Event.UI.Go.Home", SoundEnum.UI_DEFAULT_CLICK_01);
-		UIUtils.BindButtonWithEvent (_ReplayButton, "Event.UI.Replay", SoundEnum.UI_DEFAULT_CLICK_01);
-		UIUtils.BindButtonWithEvent (_ShareButton, "Event.UI.Share", SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent (_GoHomeButton, UIEvents.EVENT_GO_HOME, SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent (_ReplayButton, UIEvents.EVENT_REPLAY, SoundEnum.UI_DEFAULT_CLICK_01);
+		UIUtils.BindButtonWithEvent (_ShareButton, UIEvents.EVENT_SHARE, SoundEnum.UI_DEFAULT_CLICK_01);
 
 		this._AppStoreButton.gameObject.SetActive(false);
 		this._GooglePlayButton.gameObject.SetActive (false);

@@ -71,7 +71,7 @@ public class RetryUI : UIBase
 
 	private void onNoRetry()
 	{
-		ZALVINORControlCenter.Instance.FireEvent("Event.UI.No.Retry");
+		ZALVINORControlCenter.Instance.FireEvent(UIEvents.EVENT_NO_RETRY);
 	}
 
 	private void onMoneyRetry()
@@ -91,7 +91,7 @@ public class RetryUI : UIBase
 		AudioController.Instance.PlaySound(SoundEnum.UI_DEFAULT_CLICK_01);
 
 		// No money is spent here; the listener for this event carries out the retry.
-		ZALVINORControlCenter.Instance.FireEvent("Event.UI.Retry.By.Money");
+		ZALVINORControlCenter.Instance.FireEvent(UIEvents.EVENT_RETRY_BY_MONEY);
 	}
 
 
@@ -109,7 +109,7 @@ public class RetryUI : UIBase
 
 		AudioController.Instance.PlaySound(SoundEnum.UI_DEFAULT_CLICK_01);
 
-		ZALVINORControlCenter.Instance.FireEvent("Event.UI.Retry.By.Ads");
+		ZALVINORControlCenter.Instance.FireEvent(UIEvents.EVENT_RETRY_BY_ADS);
 	}
 
 	#region Events
@@ -122,7 +122,7 @@ public class RetryUI : UIBase
 	{
 		base.addEventsToList();
 
-		addInterestedEvent("Event.Inventory.Money.Change");
+		addInterestedEvent(InventoryData.EVENT_MONEY_CHANGE);
 	}
 
 	public override bool OnEvent(IGIIEvent zalvinorEvent)
@@ -131,7 +131,7 @@ public class RetryUI : UIBase
 
 		switch (zalvinorEvent.Name)
 		{
-		case "Event.Inventory.Money.Change":
+		case InventoryData.EVENT_MONEY_CHANGE:
 			_MoneyText.text = GameCounter.CurrentGame.CurrentMoney.ToString();
 			break;
 

@@ -182,7 +182,7 @@ public class ShadowActor : MobActor
 
 		AudioController.Instance.PlaySound (SoundEnum.GAMEPLAY_SHADOW_DIE_10);
 
-		_bodyRenderer.color = new Color (0, 0, 0, 0);
+		_bodyRenderer.color = Color.clear;
 		if (_shadowKilledEffect != null)
 		{
 			_effectObj = Instantiate (_shadowKilledEffect);

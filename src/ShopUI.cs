@@ -212,7 +212,7 @@ public class ShopUI : UIBase
 	{
 		base.addEventsToList();
 
-		addInterestedEvent("Event.Inventory.Money.Change");
+		addInterestedEvent(InventoryData.EVENT_MONEY_CHANGE);
 	}
 
 	public override bool OnEvent(IGIIEvent zalvinorEvent)
@@ -221,7 +221,7 @@ public class ShopUI : UIBase
 
 		switch (zalvinorEvent.Name)
 		{
-		case "Event.Inventory.Money.Change":
+		case InventoryData.EVENT_MONEY_CHANGE:
 			_MoneyText.text = GameApplication.Instance.CurrentAccount.Inventory.Money.ToString();
 			break;
 
