@@ -1,4 +1,4 @@
-// The Game scene's jobs, driven as a player would (keys and clicks through the real start and scene
+// What the Game scene does, driven as a player would (keys and clicks through the real start and scene
 // builders): level start, hero control, pickups and shadows, damage and death, retry, results, pause,
 // ads/analytics/replay; plus the rules they rest on.
 using System;

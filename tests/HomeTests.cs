@@ -1,4 +1,4 @@
-// The Home screen's jobs, driven as a player would: sound toggle, ranking, shop, stage selection.
+// What the Home screen does, driven as a player would: sound toggle, ranking, shop, stage selection.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
